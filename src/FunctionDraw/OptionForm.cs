@@ -156,11 +156,12 @@ namespace FunctionDraw
             {
                 // Parse failures, format or overflow, and the range check share one handler, which
                 // keeps the dialog open with the text selected.
-                this.cache_points = Int32.Parse(this.CacheNum.Text);
-                if (cache_points < 100 || cache_points > 1000000)
+                int number = Int32.Parse(this.CacheNum.Text);
+                if (number < 100 || number > 1000000)
                 {
                     throw new ArgumentException();
                 }
+                this.cache_points = number;
             }
             catch (Exception)
             {
