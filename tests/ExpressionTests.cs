@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.Threading;
 using Function2D;
 using Xunit;
 
@@ -9,6 +11,16 @@ public class ExpressionTests
     public void EvaluatesAFormulaInX()
     {
         Assert.Equal(2 * Math.Sin(1) + 1, new Expression("2sin(x)+x^2").ToDouble(1), 12);
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(5, new Expression("2.5x").ToDouble(2));
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
     }
 
     [Fact]
@@ -17,6 +29,8 @@ public class ExpressionTests
         Expression expression = new Expression("t^2+1", 't');
         Assert.Equal(10, expression.ToDouble(3));
         Assert.Equal('t', expression.Variant());
+        Assert.Equal(6, new Expression("2e", 'e').ToDouble(3));
+        Assert.Equal(6, new Expression("2π", 'π').ToDouble(3));
         Assert.Throws<ArgumentException>(() => new Expression("1", '5'));
         Assert.Throws<ArgumentException>(() => new Expression("1", '^'));
     }

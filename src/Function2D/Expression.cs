@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace Function2D
@@ -77,11 +78,11 @@ namespace Function2D
             {
                 if (!IsOperator(d))
                 {
-                    if (d.Equals("e"))
+                    if (d.Equals("e") && var != 'e')
                     {
                         vars[top++] = Math.E;
                     }
-                    else if (d.Equals("pi") || d.Equals("π"))
+                    else if (d.Equals("pi") || (d.Equals("π") && var != 'π'))
                     {
                         vars[top++] = Math.PI;
                     }
@@ -89,7 +90,7 @@ namespace Function2D
                     {
                         // Any other token is parsed as a number. A malformed one such as "1.2.3",
                         // which read accepts, throws FormatException.
-                        vars[top++] = d.Equals(var.ToString()) ? x : Convert.ToDouble(d);
+                        vars[top++] = d.Equals(var.ToString()) ? x : Convert.ToDouble(d, CultureInfo.InvariantCulture);
                     }
                 }
                 else
@@ -268,7 +269,7 @@ namespace Function2D
             string r = "";
             int j;
             // Digits and dots are taken greedily, so "2.5x" yields "2.5" first.
-            for (j = i; (j < exp.Length) && (char.IsNumber(char.Parse(exp.Substring(j, 1))) || exp.Substring(j, 1).Equals(".")); j++)
+            for (j = i; (j < exp.Length) && (('0' <= exp[j] && exp[j] <= '9') || exp.Substring(j, 1).Equals(".")); j++)
             {
                 r += exp.Substring(j, 1);
             }
@@ -448,7 +449,7 @@ namespace Function2D
             }
             // Only spaces are removed inside the text; tabs and other whitespace remain and fail
             // in read.
-            exp = exp.ToLower().Trim().Replace(" ", "");
+            exp = exp.ToLowerInvariant().Trim().Replace(" ", "");
             return exp;
         }
 
