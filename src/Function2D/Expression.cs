@@ -299,7 +299,7 @@ namespace Function2D
             {
                 if (exp.Substring(i).StartsWith(o)) return o;
             }
-            if (exp.Substring(i, 1)[0] == var) return var.ToString();
+            if (exp[i] == var) return var.ToString();
             foreach (string o in consts)
             {
                 if (exp.Substring(i).StartsWith(o)) return o;
@@ -307,7 +307,7 @@ namespace Function2D
             // Unknown input is reported as its whole run of letters, or as the single character
             // when it is not a letter.
             r = "";
-            for (j = i; (j < exp.Length) && char.IsLetter(char.Parse(exp.Substring(j, 1))); j++)
+            for (j = i; (j < exp.Length) && char.IsLetter(exp[j]); j++)
             {
                 r += exp.Substring(j, 1);
             }
