@@ -78,11 +78,17 @@ namespace Function2D
             {
                 if (!IsOperator(d))
                 {
-                    if (d.Equals("e") && var != 'e')
+                    // The variable is checked first, as in read, so a variable named e or π
+                    // stands for x.
+                    if (d.Equals(var.ToString()))
+                    {
+                        vars[top++] = x;
+                    }
+                    else if (d.Equals("e"))
                     {
                         vars[top++] = Math.E;
                     }
-                    else if (d.Equals("pi") || (d.Equals("π") && var != 'π'))
+                    else if (d.Equals("pi") || d.Equals("π"))
                     {
                         vars[top++] = Math.PI;
                     }
@@ -90,7 +96,7 @@ namespace Function2D
                     {
                         // Any other token is parsed as a number. A malformed one such as "1.2.3",
                         // which read accepts, throws FormatException.
-                        vars[top++] = d.Equals(var.ToString()) ? x : Convert.ToDouble(d, CultureInfo.InvariantCulture);
+                        vars[top++] = Convert.ToDouble(d, CultureInfo.InvariantCulture);
                     }
                 }
                 else
